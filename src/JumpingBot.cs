@@ -35,7 +35,7 @@ public class JumpingBot : MonoBehaviour
 				moveDirection.x = -1;
 
 				moveDirection = transform.TransformDirection(moveDirection);
-				moveDirection *= speed;
+				moveDirection.x *= speed;
 			}
 			 
 			else if(playerInverse.x > 0)
@@ -43,7 +43,7 @@ public class JumpingBot : MonoBehaviour
 				moveDirection.x = 1;
 				
 				moveDirection = transform.TransformDirection(moveDirection);
-				moveDirection *= speed;
+				moveDirection.x *= speed;
 			}			
 		}
 		

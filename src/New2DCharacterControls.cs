@@ -462,13 +462,13 @@ public class New2DCharacterControls : MonoBehaviour
 			//Play fade out anminiaton
 			mainCameraFSM.SendEvent("FadeOut");
 			
-			// canThrowDisc is cleared just above, so this check always plays "dead".
-			throwingScript.canThrowDisc = false;
-			
 			if(throwingScript.canThrowDisc == true)
 				PlayAnim("deaddisc");
 			else
 				PlayAnim("dead");
+			
+			// Cleared only after the clip is picked, so a player holding the disc plays "deaddisc".
+			throwingScript.canThrowDisc = false;
 			
             playerdead = true;
 

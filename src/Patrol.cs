@@ -4,8 +4,8 @@ using UnityEngine;
 public class Patrol : MonoBehaviour
 {
     /// <summary>
-    /// Patrol points; Update indexes this array, so it must hold at least currentWaypointIndex + 1
-    /// entries.
+    /// Patrol points; Update indexes this array, wrapping an index that has reached its length back
+    /// to 0.
     /// </summary>
     public Transform[] waypoints;
     public float speed;
@@ -19,13 +19,13 @@ public class Patrol : MonoBehaviour
 
     public virtual void Update()
     {
-        // The lookup runs before the wrap check, so an index equal to the array length throws
-        // before it can be reset to 0.
-        currentWaypoint = waypoints[currentWaypointIndex];
-
+        // The wrap check runs before the lookup, so an index equal to the array length reads the
+        // first waypoint.
         if (currentWaypointIndex == waypoints.Length)
         {
             currentWaypointIndex = 0;
         }
+
+        currentWaypoint = waypoints[currentWaypointIndex];
     }
 }
