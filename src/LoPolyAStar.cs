@@ -8,7 +8,7 @@ using System.Collections.Generic;
 [System.Serializable]
 public class LoPolyAStar : MonoBehaviour
 {
-	public Node[] nodes;
+	Node[] nodes;
 	
 	void Start ()
 	{

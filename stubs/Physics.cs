@@ -183,7 +183,8 @@ namespace UnityEngine
 		internal static CollisionFlags Sweep(Collider mover, Vector3 motion)
 		{
 			CollisionFlags flags = CollisionFlags.None;
-			List<Collider> others = Colliders().Where(c => !c.isTrigger && !Engine.Tree(mover.gameObject).Contains(c.gameObject)).ToList();
+			List<GameObject> own = Engine.Tree(mover.gameObject);
+			List<Collider> others = Colliders().Where(c => !c.isTrigger && !own.Contains(c.gameObject)).ToList();
 			for (int axis = 0; axis < 3; axis++)
 			{
 				float move = motion[axis];
