@@ -69,7 +69,7 @@ namespace UnityEngine
 		public static float GetAxisRaw(string name)
 		{
 			float value;
-			return axes.TryGetValue(name ?? "", out value) ? value : 0;
+			return axes.TryGetValue(name, out value) ? value : 0;
 		}
 	}
 
