@@ -24,6 +24,7 @@ namespace UnityEngine
 		internal static int? pendingLevel;
 		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly List<Routine> routines = new List<Routine>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static double time;
 		static int frameCount;
 
@@ -178,11 +179,16 @@ namespace UnityEngine
 		/// </summary>
 		static bool Call(MonoBehaviour behaviour, string method, object[] args)
 		{
-			MethodInfo found = null;
-			for (Type type = behaviour.GetType(); found == null && type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
-				found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(m => m.Name == method && m.GetParameters().Length <= args.Length)
-					.OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
+			MethodInfo found;
+			(Type, string, int) key = (behaviour.GetType(), method, args.Length);
+			if (!methods.TryGetValue(key, out found))
+			{
+				for (Type type = key.Item1; found == null && type.Assembly != typeof(Engine).Assembly; type = type.BaseType)
+					found = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.Where(m => m.Name == method && m.GetParameters().Length <= args.Length)
+						.OrderByDescending(m => m.GetParameters().Length).FirstOrDefault();
+				methods[key] = found;
+			}
 			if (found == null)
 				return false;
 			try
