@@ -68,15 +68,15 @@ public class PlayerTests : SceneTest
 		return player;
 	}
 	
-	static float Peak (Transform body, float hold, string button, int frames)
+	/// <summary>
+	/// The highest point reached while the jump input is held for the given time.
+	/// </summary>
+	static float Peak (Transform body, float hold, Action<bool> jump, int frames)
 	{
 		float top = body.position.y;
 		for(int i = 0; i < frames; i++)
 		{
-			if(button == "w")
-				Input.SetKey("w", i * 0.02f < hold);
-			else
-				Input.SetButton(button, i * 0.02f < hold);
+			jump(i * 0.02f < hold);
 			Engine.Frame();
 			top = Math.Max(top, body.position.y);
 		}
@@ -127,8 +127,8 @@ public class PlayerTests : SceneTest
 	{
 		New2DCharacterControls hero = Hero();
 		Engine.Run(2.5f);
-		float tapped = Peak(hero.transform, 0.02f, "Jump", 75);
-		float held = Peak(hero.transform, 0.5f, "Jump", 75);
+		float tapped = Peak(hero.transform, 0.02f, down => Input.SetButton("Jump", down), 75);
+		float held = Peak(hero.transform, 0.5f, down => Input.SetButton("Jump", down), 75);
 		Assert.InRange(tapped, 0.8f, 1.8f);
 		Assert.True(held > tapped + 0.6f);
 		Assert.Equal(0, hero.transform.position.y, 3);
@@ -195,8 +195,8 @@ public class PlayerTests : SceneTest
 		Assert.Equal(stopped, player.transform.position.x);
 		Assert.True(stopped < 1.5f);
 		
-		float tapped = Peak(player.transform, 0.02f, "Jump", 60);
-		float held = Peak(player.transform, 0.4f, "Jump", 60);
+		float tapped = Peak(player.transform, 0.02f, down => Input.SetButton("Jump", down), 60);
+		float held = Peak(player.transform, 0.4f, down => Input.SetButton("Jump", down), 60);
 		Assert.True(held > tapped + 0.5f);
 		
 		player.SendMessage("Reset");
@@ -217,9 +217,9 @@ public class PlayerTests : SceneTest
 		Logged(() =>
 		{
 			Engine.Run(1);
-			tapped = Peak(jumper.transform, 0.02f, "w", 90);
-			held = Peak(jumper.transform, 0.6f, "w", 90);
-			heldLonger = Peak(jumper.transform, 1.2f, "w", 90);
+			tapped = Peak(jumper.transform, 0.02f, down => Input.SetKey("w", down), 90);
+			held = Peak(jumper.transform, 0.6f, down => Input.SetKey("w", down), 90);
+			heldLonger = Peak(jumper.transform, 1.2f, down => Input.SetKey("w", down), 90);
 		});
 		Assert.InRange(tapped, 0.5f, 1.5f);
 		Assert.True(held > tapped + 1);
