@@ -131,7 +131,8 @@ public class DiscFixedUpdate : MonoBehaviour
 						// Player not in direct sight, so follow A* waypoints instead.
 						pathPoints = new Vector3[astar.FindPath(transform.position, player.transform.position).length];
 						pathPoints = (Vector3[])astar.FindPath(transform.position, player.transform.position).ToBuiltin(typeof(Vector3));
-						state = "FollowPath";
+						if(pathPoints.Length > 1)
+							state = "FollowPath";
 					}
 				}
 				
@@ -139,16 +140,18 @@ public class DiscFixedUpdate : MonoBehaviour
 			}
 			else if(state == "FollowPath")
 			{
-				// Index 0 is taken as the path start, so the path needs at least two points.
+				// Index 0 is the path start; a path of fewer than two points is never followed.
 				direction = (pathPoints[1] - transform.position).normalized;
 				discModel.LookAt(pathPoints[1]);
 				
 				// Within 0.2 units the path is rebuilt from here, making index 1 the next waypoint
-				// again.
+				// again; with no path left the disc goes back to looking for the player.
 				if(Vector3.Distance(transform.position, pathPoints[1]) < 0.2f)
 				{
 					pathPoints = new Vector3[astar.FindPath(transform.position, player.transform.position).length];
 					pathPoints = (Vector3[])astar.FindPath(transform.position, player.transform.position).ToBuiltin(typeof(Vector3));
+					if(pathPoints.Length < 2)
+						state = "ReturnToPlayer";
 				}
 			}
 			

@@ -25,15 +25,17 @@ public class LevelManagerOld : MonoBehaviour
 		if(isPaused)
 		{
 			Time.timeScale = 0;
-			// Control is reset every frame from the pause flag, so playerScript must be assigned.
-			playerScript.canControl = false;
+			// Control is reset every frame from the pause flag, while a player script is set.
+			if(playerScript != null)
+				playerScript.canControl = false;
 			if(Input.GetKeyDown("escape"))
 				isPaused = false;
 		}
 		else
 		{
 			Time.timeScale = 1;
-			playerScript.canControl = true;
+			if(playerScript != null)
+				playerScript.canControl = true;
 			if(Input.GetKeyDown("escape"))
 				isPaused = true;
 		}

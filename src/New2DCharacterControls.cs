@@ -404,7 +404,7 @@ public class New2DCharacterControls : MonoBehaviour
 					
 	
 	            //Gravity
-	            if (!(Mathf.Abs(moveDirection.y) >= terminalVelocity))
+	            if (!(moveDirection.y <= -terminalVelocity))
 	                moveDirection.y -= gravity * Time.deltaTime / 2;
 	            else
 	                moveDirection.y = -terminalVelocity;

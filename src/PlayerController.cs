@@ -245,8 +245,8 @@ public class PlayerController : MonoBehaviour
 			
 			if(Physics.Raycast(transform.position, -transform.right, out rayHit5))
 			{
-				// A wall flag is set only by a "Solid" hit within 0.3, and cleared only by a hit
-				// farther away; a nearby non-Solid hit or no hit at all leaves the flag as it was.
+				// A wall flag is set only by a "Solid" hit within 0.3, and cleared by a hit farther
+				// away or by no hit at all; a nearby non-Solid hit leaves the flag as it was.
 				if(rayHit5.distance < 0.3f)
 				{
 					//Order is very important!
@@ -258,6 +258,8 @@ public class PlayerController : MonoBehaviour
 					touchingLeftWall = false;
 				
 			}
+			else
+				touchingLeftWall = false;
 			
 			//Check to see if the player is touching a right wall
 			RaycastHit rayHit6;
@@ -274,6 +276,8 @@ public class PlayerController : MonoBehaviour
 					touchingRightWall = false;
 				
 			}
+			else
+				touchingRightWall = false;
 			
 			moveDirection = new Vector3(currentSpeed, currentVerticalSpeed, 0);
 			

@@ -50,10 +50,11 @@ public class SpiderBot : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other){
-		if(other.transform.tag == "Player"){
+		if(other.transform.tag == "Player" && state != "Attacking"){
 			// Any state other than the four surfaces stops both movement in FixedUpdate and
-			// rotation in Update, so the bot freezes after exploding.
+			// rotation in Update, so the bot freezes after exploding, and explodes only once.
 			state = "Attacking";
+			canMove = false;
 			Instantiate(explosion,transform.position,Quaternion.identity);
 			// Only the sprite child is destroyed; this object and its collider stay in the scene.
 			Destroy(spriteTransform.gameObject);

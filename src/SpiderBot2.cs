@@ -48,11 +48,12 @@ public class SpiderBot2 : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other){
-		if(other.transform.tag == "Player"){
-			// Leaving the four surface states halts movement and rotation.
+		if(other.transform.tag == "Player" && state != "Attacking"){
+			// Leaving the four surface states halts movement and rotation; it explodes only once.
 			state = "Attacking";
+			canMove = false;
 			Instantiate(explosion,transform.position,Quaternion.identity);
-			// Only the sprite child goes; the collider here can still trigger again.
+			// Only the sprite child goes; the collider here still triggers, but does nothing more.
 			Destroy(spriteTransform.gameObject);
 			other.gameObject.SendMessage("Reset",SendMessageOptions.DontRequireReceiver);
 		}

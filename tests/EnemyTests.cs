@@ -198,8 +198,13 @@ public class EnemyTests : SceneTest
 		Assert.Equal(stopped, go.transform.position.x);
 		Engine.Run(1.7f);
 		Assert.Equal("Attacking", spider.state);
-		Assert.Equal(1, player.GetComponent<ResetCounter>().resets);
 		Assert.True(spider.spriteTransform == null);
+		player.transform.position = new Vector3(-5, 0.5f, 0);
+		Engine.Run(0.1f);
+		player.transform.position = go.transform.position;
+		Engine.Run(0.1f);
+		Assert.Equal(1, player.GetComponent<ResetCounter>().resets);
+		Assert.False(spider.canMove);
 	}
 	
 	[Fact]

@@ -225,6 +225,9 @@ public class LevelTests : SceneTest
 		Application.LoadLevel(1);
 		Engine.Frame();
 		LevelManagerOld manager = new GameObject("Old").AddComponent<LevelManagerOld>();
+		Press("escape");
+		Assert.True(manager.isPaused);
+		Press("escape");
 		GameObject player = new GameObject("Player");
 		manager.playerScript = player.AddComponent<New2DCharacterControls>();
 		manager.playerScript.enabled = false;
@@ -390,7 +393,11 @@ public class LevelTests : SceneTest
 	[Fact]
 	public void SettingsScriptsApplyAndTheMusicSurvivesLoads ()
 	{
-		Engine.AddLevel("Menu", () => new GameObject("Wipe").AddComponent<DeletePlayerPrefs>());
+		Engine.AddLevel("Menu", () =>
+		{
+			new GameObject("Wipe").AddComponent<DeletePlayerPrefs>();
+			Object.Instantiate(Music(), Vector3.zero, Quaternion.identity);
+		});
 		GameObject music = Object.Instantiate(Music(), Vector3.zero, Quaternion.identity) as GameObject;
 		QualitySettings.names = new[] { "Low", "Medium", "High" };
 		GameObject settings = new GameObject("Settings");
@@ -410,6 +417,7 @@ public class LevelTests : SceneTest
 		Engine.Frame();
 		Engine.Frame();
 		Assert.True(music != null && music.audio.isPlaying);
+		Assert.Single(GameObject.FindGameObjectsWithTag("MusicPlayer"));
 		Assert.True(settings == null);
 		Assert.Equal(0, PlayerPrefs.GetInt("levelsUnlocked"));
 		

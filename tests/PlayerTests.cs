@@ -160,7 +160,7 @@ public class PlayerTests : SceneTest
 		{
 			loads++;
 			Box("Floor", 0, -1, 20, 1, "Solid");
-			Box("Wall", 3, 1, 1, 4, "Solid");
+			Box("Wall", 3, 0, 1, 1, "Solid");
 			new GameObject("PlayerSpawnPoint");
 			PlayerController controls = new GameObject("Player").AddComponent<PlayerController>();
 			controls.maxSpeed = 4;
@@ -198,6 +198,14 @@ public class PlayerTests : SceneTest
 		float tapped = Peak(player.transform, 0.02f, down => Input.SetButton("Jump", down), 60);
 		float held = Peak(player.transform, 0.4f, down => Input.SetButton("Jump", down), 60);
 		Assert.True(held > tapped + 0.5f);
+		
+		// Once above the low wall, the side ray meets nothing and the wall no longer holds it back.
+		Input.SetAxis("Horizontal", 1);
+		Engine.Run(1);
+		Assert.True(player.touchingRightWall);
+		Input.SetButton("Jump", true);
+		Engine.Run(1);
+		Assert.True(player.transform.position.x > 3);
 		
 		player.SendMessage("Reset");
 		Engine.Frame();
@@ -416,12 +424,17 @@ public class PlayerTests : SceneTest
 		Engine.Frame();
 		Assert.Equal("FollowPath", disc.state);
 		Assert.Equal(new Vector3(0, 3, 0), disc.pathPoints[1]);
+		// Walled in when the disc reaches the node, the player has no path: the disc flies on.
+		GameObject cell = Box("Cell", -3, 0, 1, 1, "Solid");
 		float top = 0;
-		for(int i = 0; i < 100 && disc != null; i++)
+		for(int i = 0; i < 50; i++)
 		{
 			top = Math.Max(top, disc.transform.position.y);
 			Engine.Frame();
 		}
+		Assert.Equal("ReturnToPlayer", disc.state);
+		UnityEngine.Object.Destroy(cell);
+		Engine.Run(4);
 		Assert.True(disc == null);
 		Assert.True(top > 2.5f);
 	}
