@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 11 to 20: the robots, the path finder, the hazards and platforms, and the pause menu.
+/// The robots, the path finder, the hazards and platforms, and the pause menu.
 /// </summary>
 public class EnemyTests : SceneTest
 {

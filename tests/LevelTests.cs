@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10 (pointer and render flags), 19 (CheckIfLeftOrRight) and 21 to 26: levels, menus and
-/// settings, and the rules they rest on.
+/// The pointer and render flags, CheckIfLeftOrRight, levels, menus and settings, and the rules
+/// they rest on.
 /// </summary>
 public class LevelTests : SceneTest
 {

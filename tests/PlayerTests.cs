@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 10: the player, its launcher and the discs, in scenes of boxes.
+/// The player, its launcher and the discs, in scenes of boxes.
 /// </summary>
 public class PlayerTests : SceneTest
 {
