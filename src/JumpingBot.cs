@@ -28,9 +28,9 @@ public class JumpingBot : MonoBehaviour
 		if(!controller.isGrounded)
 		{
 			// The sign of local x tells whether the player is left or right of the bot.
-			Vector3 playerInverse = transform.InverseTransformPoint(player.transform.position);
+			Vector3 playerRelativePosition = transform.InverseTransformPoint(player.transform.position);
 			 
-			if(playerInverse.x < 0)
+			if(playerRelativePosition.x < 0)
 			{
 				moveDirection.x = -1;
 
@@ -38,7 +38,7 @@ public class JumpingBot : MonoBehaviour
 				moveDirection.x *= speed;
 			}
 			 
-			else if(playerInverse.x > 0)
+			else if(playerRelativePosition.x > 0)
 			{
 				moveDirection.x = 1;
 				

@@ -163,9 +163,9 @@ public class LevelSelect : MonoBehaviour
 		// ignored.
 		if (Input.GetKeyDown("return") || EnterLevel == true)
 		{
-			LevelMenuItem currentLevelUnlocked = levelsArray[currentLevel].GetComponent<LevelMenuItem>();
+			LevelMenuItem currentLevelItem = levelsArray[currentLevel].GetComponent<LevelMenuItem>();
 			
-			if (!currentLevelUnlocked.locked)
+			if (!currentLevelItem.locked)
 			{
 				// Array index k is passed as selection k + 1, so the first level is 1.
 				levelManger.LoadLevelSelection(currentLevel + 1);

@@ -241,17 +241,17 @@ public class PlayerController : MonoBehaviour
 			}
 
 			//Check to see if the player is touching a left wall
-			RaycastHit rayHit5;
+			RaycastHit leftWallHit;
 			
-			if(Physics.Raycast(transform.position, -transform.right, out rayHit5))
+			if(Physics.Raycast(transform.position, -transform.right, out leftWallHit))
 			{
 				// A wall flag is set only by a "Solid" hit within 0.3, and cleared by a hit farther
 				// away or by no hit at all; a nearby non-Solid hit leaves the flag as it was.
-				if(rayHit5.distance < 0.3f)
+				if(leftWallHit.distance < 0.3f)
 				{
 					//Order is very important!
 					//Need to check teh transform first otherwise the raycast would be null when the player jumps causing it to register a left wall
-					if(rayHit5.transform.tag == "Solid")
+					if(leftWallHit.transform.tag == "Solid")
 						touchingLeftWall = true;
 				}
 				else
@@ -262,14 +262,14 @@ public class PlayerController : MonoBehaviour
 				touchingLeftWall = false;
 			
 			//Check to see if the player is touching a right wall
-			RaycastHit rayHit6;
+			RaycastHit rightWallHit;
 			
-			if(Physics.Raycast(transform.position, transform.right, out rayHit6))
+			if(Physics.Raycast(transform.position, transform.right, out rightWallHit))
 			{
-				if(rayHit6.distance < 0.3f)
+				if(rightWallHit.distance < 0.3f)
 				{
 					//IMPORTANT, same as the left wall check
-					if(rayHit6.transform.tag == "Solid")
+					if(rightWallHit.transform.tag == "Solid")
 						touchingRightWall = true;
 				}
 				else

@@ -45,9 +45,9 @@ public class ThrowDisc1 : MonoBehaviour {
 				// Stick held is needed both to show the marker and to fire.
 				if(rightStickPosition != new Vector2(0,0))
 				{
-					foreach(Transform tt in target.transform)
+					foreach(Transform child in target.transform)
 					{
-						tt.renderer.enabled=true;
+						child.renderer.enabled=true;
 					}
 					
 					// Fires only at a raw trigger value of exactly 1, i.e. fully pressed.
@@ -60,9 +60,9 @@ public class ThrowDisc1 : MonoBehaviour {
 				}
 				else
 				{
-					foreach(Transform tt in target.transform)
+					foreach(Transform child in target.transform)
 					{
-						tt.renderer.enabled=false;
+						child.renderer.enabled=false;
 					}
 				}
 			}
@@ -84,9 +84,9 @@ public class ThrowDisc1 : MonoBehaviour {
 			if(discIcon != null)
 				discIcon.active = false;
 
-			foreach(Transform tt in target.transform)
+			foreach(Transform child in target.transform)
 			{
-				tt.renderer.enabled=false;
+				child.renderer.enabled=false;
 			}
 		}
 	}
