@@ -44,8 +44,7 @@ public class Bot2 : MonoBehaviour
       player = GameObject.FindGameObjectWithTag("Player").transform;
       var playerRelativePosition = transform.InverseTransformPoint(player.position);
       RaycastHit hitPlayer;
-      Vector3 playerDirection;
-      playerDirection = (player.position - transform.position).normalized;
+      var playerDirection = (player.position - transform.position).normalized;
       if (Physics.Raycast(transform.position, playerDirection, out hitPlayer, Mathf.Infinity, unityLayerMask) && hitPlayer.transform.tag == "Player")
       {
         // A 0.1 dead zone stops it flipping back and forth when the player is directly above or
@@ -82,19 +81,17 @@ public class Bot2 : MonoBehaviour
       }
       RaycastHit groundHit;
       RaycastHit forwardWallHit;
-      var forwardUnityLayerMask = 4096;
-      forwardUnityLayerMask = ~forwardUnityLayerMask;
       if (state == "patrollingLeft")
       {
         // Turns the hit box to match facing; right uses a 180 degree turn about y.
         hitBox.rotation = Quaternion.Euler(0, 0, 0);
         PlayAnim("left");
         rayDirection = new Vector3(-1, 0, 0);
-        if (Physics.Raycast(transform.position, -transform.right, out forwardWallHit, wallCheckRayLength, forwardUnityLayerMask) && forwardWallHit.transform.tag == "Solid")
+        if (Physics.Raycast(transform.position, -transform.right, out forwardWallHit, wallCheckRayLength, unityLayerMask) && forwardWallHit.transform.tag == "Solid")
         {
           state = "patrollingRight";
         }
-        if (Physics.Raycast(new Vector3(transform.position.x - 0.2f, transform.position.y, transform.position.z), -transform.up, out groundHit, groundCheckRayLength, forwardUnityLayerMask))
+        if (Physics.Raycast(new Vector3(transform.position.x - 0.2f, transform.position.y, transform.position.z), -transform.up, out groundHit, groundCheckRayLength, unityLayerMask))
         {
           if (groundHit.transform.tag != "Solid")
           {
@@ -114,11 +111,11 @@ public class Bot2 : MonoBehaviour
           hitBox.rotation = Quaternion.Euler(0, 180, 0);
           PlayAnim("right");
           rayDirection = new Vector3(1, 0, 0);
-          if (Physics.Raycast(transform.position, transform.right, out forwardWallHit, wallCheckRayLength, forwardUnityLayerMask) && forwardWallHit.transform.tag == "Solid")
+          if (Physics.Raycast(transform.position, transform.right, out forwardWallHit, wallCheckRayLength, unityLayerMask) && forwardWallHit.transform.tag == "Solid")
           {
             state = "patrollingLeft";
           }
-          if (Physics.Raycast(new Vector3(transform.position.x + 0.2f, transform.position.y, transform.position.z), -transform.up, out groundHit, groundCheckRayLength, forwardUnityLayerMask))
+          if (Physics.Raycast(new Vector3(transform.position.x + 0.2f, transform.position.y, transform.position.z), -transform.up, out groundHit, groundCheckRayLength, unityLayerMask))
           {
             if (groundHit.transform.tag != "Solid")
             {

@@ -44,9 +44,7 @@ public class Disc : MonoBehaviour
           if (hitWall.transform.tag == "Solid")
           {
             direction = nextDirection;
-            float soundPitch;
-            soundPitch = Random.Range(0.8f, 1f);
-            audio.pitch = soundPitch;
+            audio.pitch = Random.Range(0.8f, 1f);
             audio.Play();
             DiscHitWall = true;
           }
@@ -78,36 +76,28 @@ public class Disc : MonoBehaviour
   public virtual void SendUpwards()
   {
     direction = new Vector3(0, 1, 0);
-    float soundPitch;
-    soundPitch = Random.Range(0.8f, 1f);
-    audio.pitch = soundPitch;
+    audio.pitch = Random.Range(0.8f, 1f);
     audio.Play();
     DiscHitWall = true;
   }
   public virtual void SendDownWards()
   {
     direction = new Vector3(0, -1, 0);
-    float soundPitch;
-    soundPitch = Random.Range(0.8f, 1f);
-    audio.pitch = soundPitch;
+    audio.pitch = Random.Range(0.8f, 1f);
     audio.Play();
     DiscHitWall = true;
   }
   public virtual void SendLeft()
   {
     direction = new Vector3(-1, 0, 0);
-    float soundPitch;
-    soundPitch = Random.Range(0.8f, 1f);
-    audio.pitch = soundPitch;
+    audio.pitch = Random.Range(0.8f, 1f);
     audio.Play();
     DiscHitWall = true;
   }
   public virtual void SendRight()
   {
     direction = new Vector3(1, 0, 0);
-    float soundPitch;
-    soundPitch = Random.Range(0.8f, 1f);
-    audio.pitch = soundPitch;
+    audio.pitch = Random.Range(0.8f, 1f);
     audio.Play();
     DiscHitWall = true;
   }

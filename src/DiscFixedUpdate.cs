@@ -129,7 +129,6 @@ public class DiscFixedUpdate : MonoBehaviour
 					else
 					{
 						// Player not in direct sight, so follow A* waypoints instead.
-						pathPoints = new Vector3[astar.FindPath(transform.position, player.transform.position).length];
 						pathPoints = (Vector3[])astar.FindPath(transform.position, player.transform.position).ToBuiltin(typeof(Vector3));
 						if(pathPoints.Length > 1)
 							state = "FollowPath";
@@ -148,7 +147,6 @@ public class DiscFixedUpdate : MonoBehaviour
 				// again; with no path left the disc goes back to looking for the player.
 				if(Vector3.Distance(transform.position, pathPoints[1]) < 0.2f)
 				{
-					pathPoints = new Vector3[astar.FindPath(transform.position, player.transform.position).length];
 					pathPoints = (Vector3[])astar.FindPath(transform.position, player.transform.position).ToBuiltin(typeof(Vector3));
 					if(pathPoints.Length < 2)
 						state = "ReturnToPlayer";

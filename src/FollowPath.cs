@@ -84,7 +84,6 @@ public class FollowPath : MonoBehaviour
 	
 	void FindPath ()
 	{
-		pathPoints = new Vector3[aStar.FindPath(transform.position, player.position).length];
 		pathPoints = (Vector3[])aStar.FindPath(transform.position, player.position).ToBuiltin(typeof(Vector3));
 	}
 }

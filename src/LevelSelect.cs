@@ -70,8 +70,6 @@ public class LevelSelect : MonoBehaviour
 	
 	public void Update ()
 	{
-		bool isLocked = true;
-				
 		//The current level selected
 		levelText.text = levelsArray[currentLevel].GetComponent<LevelMenuItem>().levelName;
 		
@@ -96,7 +94,7 @@ public class LevelSelect : MonoBehaviour
 		}
 		
 		//Let the player know the level is locked
-		if (levelsArray[currentLevel].GetComponent<LevelMenuItem>().locked == isLocked)
+		if (levelsArray[currentLevel].GetComponent<LevelMenuItem>().locked)
 		{
 			levelPreviewLock.active = true;
 			currentLevelLocked = true;

@@ -52,9 +52,6 @@ public class New2DCharacterControls : MonoBehaviour
 		
         public virtual void Start()
         {
-			//Level Manager
-			GameObject levelManager = GameObject.FindGameObjectWithTag("LevelManager");
-			
 			GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 			
 			mainCameraFSM = (PlayMakerFSM)mainCamera.GetComponent("PlayMakerFSM");
@@ -83,8 +80,6 @@ public class New2DCharacterControls : MonoBehaviour
 
         public virtual void Update()
         {
-			var groundedCheck = true;
-			
 			// Any controlType other than "Joypad" or "Mouse", or a joypad playerNumber other than
 			// 1 or 2, leaves horizontalAxis and jumpButton unchanged, so an empty jumpButton would
 			// be passed to the Input button calls.
@@ -115,7 +110,7 @@ public class New2DCharacterControls : MonoBehaviour
 			// Grounded is set at once but cleared only after a short delay, so a single frame
 			// where the controller reports not grounded does not cut off jumping or switch to the
 			// air animations.
-			if(controller.isGrounded == groundedCheck)
+			if(controller.isGrounded)
 				isGrounded = true;
 			else
 				StartCoroutine(GroundedDelay());

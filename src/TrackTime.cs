@@ -15,7 +15,7 @@ public class TrackTime : MonoBehaviour {
 	public TextMesh millisecondsText;
 
 	void Start () {
-		textMeshComponent = ((TextMesh)GetComponent(typeof(TextMesh)));
+		textMeshComponent = GetComponent(typeof(TextMesh));
 
 		levelNameTime = Application.loadedLevelName +" Best Time";
 		// GetFloat returns 0 when no best time is stored, which SaveTime reads as no record yet.
