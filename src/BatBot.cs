@@ -13,8 +13,8 @@ public class BatBot : MonoBehaviour
   public string state;
   public Vector3 positionPlayerLastSeen;
   public Vector3[] trackerMarkers;
-  public System.Int32 trackerAddCounter;
-  public System.Int32 trackerCurrentTarget;
+  public int trackerAddCounter;
+  public int trackerCurrentTarget;
   public GameObject trackMarkerObject;
   public BatBot() 
   {

@@ -4,7 +4,7 @@ using UnityEngine;
 public class ChangeQualitySettings : MonoBehaviour 
 {
   public string[] qualitySettingNames;
-  public System.Int32 qualitySettingNumber;
+  public int qualitySettingNumber;
   public  ChangeQualitySettings() 
   {
   }

@@ -7,9 +7,9 @@ using Boo.Lang.Runtime;
 public class NumberedSpriteStates : MonoBehaviour 
 {
   public string spriteSheetName;
-  public System.Int32 tileNumber;
+  public int tileNumber;
   public tk2dSprite sprite;
-  public System.Int32 spriteID;
+  public int spriteID;
   public string spriteName;
   public  NumberedSpriteStates() 
   {
